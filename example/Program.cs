@@ -61,8 +61,10 @@ static class Program
     {
         IPmCANInterfaceSelection selection = platform.InterfaceSelection;
         Console.WriteLine("InterfaceSelection: " + selection.SelectedChannel + " of " + string.Join(", ", selection.AvailableChannels));
-        Console.WriteLine("CANSettings: BTR0 0x" + platform.CANSettings.BTR0.ToString("X2") + ", BTR1 0x" + platform.CANSettings.BTR1.ToString("X2"));
-        Console.WriteLine("DAQSettings: first identifier 0x" + platform.DAQSettings.FirstMessageIdentifier.ToString("X3") + ", messages " + platform.DAQSettings.NumberOfMessages);
+        IPmCANSettings canSettings = platform.CANSettings;
+        Console.WriteLine("CANSettings: BTR0 0x" + canSettings.BTR0.ToString("X2") + ", BTR1 0x" + canSettings.BTR1.ToString("X2"));
+        IPmCANbasedDAQSettings daqSettings = platform.DAQSettings;
+        Console.WriteLine("DAQSettings: first identifier 0x" + daqSettings.FirstMessageIdentifier.ToString("X3") + ", messages " + daqSettings.NumberOfMessages);
         Console.WriteLine("Name: " + platform.Name + ", Type: " + platform.Type);
         PrintState(platform, "Initially");
         Run(platform, "Connect", platform.Connect);
