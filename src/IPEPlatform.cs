@@ -1,7 +1,5 @@
 using System;
-using System.Security.Cryptography;
 using System.Runtime.InteropServices;
-using Microsoft.Win32;
 using System.ComponentModel;
 
 using torneTec.PlatformManagement.Automation;
