@@ -235,9 +235,7 @@ namespace torneTec.PlatformObjects
         {
             // No device property maps to an interface property, so this always returns an empty
             // string.
-            string sInterfaceName = "";
-            sInterfaceName = "";   // no interface property for a device property
-            return sInterfaceName;
+            return "";   // no interface property for a device property
         }
 
 
