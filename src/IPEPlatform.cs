@@ -111,8 +111,8 @@ namespace torneTec.PlatformObjects
             // BTR-Settings
             torneTec.PlatformObjects.CAN.DSCANSettingsBTRWizardPage btrCANSettingsPage =
             new torneTec.PlatformObjects.CAN.DSCANSettingsBTRWizardPage(new torneTec.PlatformObjects.CAN.BTRPropertiesData(m_CANSettings,
-                                                           (int)m_CANSettings.BTR0,
-                                                           (int)m_CANSettings.BTR1));
+                                                           m_CANSettings.BTR0,
+                                                           m_CANSettings.BTR1));
             wizardPages[0] = canInterfaceSelectionPage;
             wizardPages[1] = btrCANSettingsPage;
 
@@ -600,7 +600,7 @@ namespace torneTec.PlatformObjects
                 if (m_STAInvoker.InvokeRequired) {
                     STAInvoker.STACallWrapper<object>
                         callWrapper = (STAInvoker.STACallWrapper<object>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<object>), this, "torneTec.PlatformManagement.Automation.IPmIPEPlatform.get_VariableDescriptions");
-                    return (object)m_STAInvoker.Call(callWrapper);
+                    return m_STAInvoker.Call(callWrapper);
                 }
                 object result;
                 using (new AutomationFlag(true)) {
@@ -617,7 +617,7 @@ namespace torneTec.PlatformObjects
                 if (m_STAInvoker.InvokeRequired) {
                     STAInvoker.STACallWrapper<object>
                         callWrapper = (STAInvoker.STACallWrapper<object>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<object>), this, "torneTec.PlatformManagement.Automation.IPmIPEPlatform.get_ActiveVariableDescription");
-                    return (object)m_STAInvoker.Call(callWrapper);
+                    return m_STAInvoker.Call(callWrapper);
                 }
                 object result;
                 using (new AutomationFlag(true)) {
