@@ -119,9 +119,9 @@ namespace torneTec.PlatformObjects
 
             // Copies base pages shifted by two; if the base returns an empty array only the two
             // CAN pages are returned.
-            for (int indexer = 2; indexer < wizardPages.Length; indexer++)
+            for (int pageIndex = 2; pageIndex < wizardPages.Length; pageIndex++)
             {
-                wizardPages[indexer] = basePages[indexer - 2];
+                wizardPages[pageIndex] = basePages[pageIndex - 2];
             }
             return wizardPages;
         }
